@@ -1,0 +1,48 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+using UnityEngine.SceneManagement;
+
+public class TextClick : MonoBehaviour
+{
+
+    public Animator anim;
+    public GameObject panel;
+    public GameObject titleText;
+    public GameObject playButton;
+    public GameObject exitButton;
+
+
+
+    // Start is called before the first frame update
+    void Start()
+    {
+
+
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+
+
+    }
+    public void onPlayClick()
+    {
+        StartCoroutine(sceneChange());
+    }
+
+    public IEnumerator sceneChange()
+    {
+
+        anim.SetBool("Fade", true);
+        titleText.GetComponent<Text>().gameObject.SetActive(false);
+        playButton.GetComponent<Text>().gameObject.SetActive(false);
+        
+
+        yield return new WaitForSeconds(1f);
+
+        SceneManager.LoadScene(1);
+    }
+}
