@@ -145,7 +145,9 @@ public class JobTests
         Assert.False(Shown("choiceA") || Shown("choiceB") || Shown("imageLockScreen"));
         Assert.True(Shown("imageYoutube"));
         Step("click");
+        Assert.False(Shown("imageYoutube"));
         Step("click");
+        Assert.False(Shown("panel"));
         Step("choiceA");
         Assert.Equal(2, Engine.scene);
         Assert.Equal("The alarm rings.\n", Text("storyDialogue"));
@@ -195,7 +197,9 @@ public class JobTests
     {
         Load(4);
         Run(3f);
+        Assert.False(Shown("panel"));
         Step("click");
+        Assert.True(Shown("panel"));
         Step("choiceB");
         Assert.True(GameObject.Find("scripts").GetComponent<AudioSource>().isPlaying);
         Step("click");
