@@ -1,5 +1,6 @@
 // Stand-in for the Unity Player's loop: the stand-in's own members, not Unity's, that the player needs:
-// the scene table, one frame, a key down for the next frame, and whether anything is still waiting.
+// the scene table, one frame, a key down for the next frame, whether anything is still waiting, and
+// the scene shown (its build index and objects) or waiting to load.
 using System;
 using System.Collections.Generic;
 using System.Linq;

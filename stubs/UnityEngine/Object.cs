@@ -81,7 +81,7 @@ namespace UnityEngine
         readonly List<Transform> children = new List<Transform>();
 
         public Vector3 position;
-        public Transform parent { get; private set; }
+        internal Transform parent;
         public int childCount { get { return children.Count; } }
 
         public Transform GetChild(int index)
