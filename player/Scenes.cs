@@ -29,7 +29,9 @@ public static class Scenes
         typeWriter.menuText = menuText;
         typeWriter.playButton = playButton;
         typeWriter.exitButton = exitButton;
-        foreach (dynamic script in new MonoBehaviour[] { scripts.AddComponent<TextClick>(), scripts.AddComponent<ExitButtonScript>() })
+        TextClick textClick = scripts.AddComponent<TextClick>();
+        ExitButtonScript exitButtonScript = scripts.AddComponent<ExitButtonScript>();
+        foreach (dynamic script in new MonoBehaviour[] { textClick, exitButtonScript })
         {
             script.anim = fade;
             script.panel = fade.gameObject;
@@ -37,8 +39,8 @@ public static class Scenes
             script.playButton = playButton;
             script.exitButton = exitButton;
         }
-        playButton.AddComponent<Button>().onClick.AddListener(scripts.GetComponent<TextClick>().onPlayClick);
-        exitButton.AddComponent<Button>().onClick.AddListener(scripts.GetComponent<ExitButtonScript>().quitGame);
+        playButton.AddComponent<Button>().onClick.AddListener(textClick.onPlayClick);
+        exitButton.AddComponent<Button>().onClick.AddListener(exitButtonScript.quitGame);
     }
 
     static void Warning()
@@ -57,7 +59,7 @@ public static class Scenes
     }
 
     // The three story scenes: each image's object and its Animator go to the two fields named after it;
-    // the scenes with rain get an AudioSource and a blank clip.
+    // a script with backgroundMusic gets an AudioSource and a blank clip.
     static void Story<T>(string story, params string[] imageFields) where T : MonoBehaviour, new()
     {
         Background();
@@ -75,7 +77,7 @@ public static class Scenes
         script.choiceAText = Label("choiceAText", "", true, choiceA);
         script.choiceBText = Label("choiceBText", "", true, choiceB);
         script.storyInkJSON = new TextAsset(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Assets", "Ink", story + ".json")));
-        if (typeof(T) != typeof(Scene1))
+        if (typeof(T).GetField("backgroundMusic") != null)
         {
             scripts.AddComponent<AudioSource>();
             script.backgroundMusic = new AudioClip { name = "rain" };
