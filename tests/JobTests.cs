@@ -35,6 +35,14 @@ public class JobTests
         Engine.RunFrame(1f / 60f);
     }
 
+    // A click half a second into a one-second fade (the scene opening, or a line that ends the scene or
+    // closes the eyes): it must change nothing.
+    static void ClickDuringFade()
+    {
+        Run(0.5f);
+        Press(KeyCode.Mouse0);
+    }
+
     static void Click(string button)
     {
         GameObject.Find(button).GetComponent<Button>().onClick.Invoke();
@@ -128,6 +136,7 @@ public class JobTests
     public void MorningStoryTypesLinesShowsItsImagesAndChoicesAndReachesEachEnd()
     {
         Load(2);
+        ClickDuringFade();
         Run(3f);
         Press(KeyCode.Mouse0);
         Assert.Equal("", Text("storyDialogue"));
@@ -158,10 +167,13 @@ public class JobTests
         Assert.Equal(4, Engine.scene);
         Load(2);
         Run(3f);
-        foreach (string click in new[] { "click", "choiceA", "click" })
+        foreach (string click in new[] { "click", "choiceA" })
         {
             Step(click);
         }
+        Press(KeyCode.Mouse0);
+        ClickDuringFade();
+        Run(0.6f);
         Assert.Equal(3, Engine.scene);
     }
 
@@ -169,6 +181,7 @@ public class JobTests
     public void GoodPathShowsPolaroidsAndOutsidePlaysRainAndEndsInTheCredits()
     {
         Load(3);
+        ClickDuringFade();
         Run(3f);
         Step("click");
         Assert.True(Shown("imagePolaroids"));
@@ -180,7 +193,9 @@ public class JobTests
         Assert.True(GameObject.Find("scripts").GetComponent<AudioSource>().isPlaying);
         Step("click");
         Assert.False(Shown("imageOutside"));
-        Step("click");
+        Press(KeyCode.Mouse0);
+        ClickDuringFade();
+        Run(3f);
         Assert.False(Shown("panel"));
         Press(KeyCode.Mouse0);
         Assert.False(Shown("storyDialogue"));
@@ -188,7 +203,9 @@ public class JobTests
         Assert.False(Shown("storyDialogue"));
         Run(2f);
         Assert.Equal("You are not lost anymore.\n", Text("storyDialogue"));
-        Step("click");
+        Press(KeyCode.Mouse0);
+        ClickDuringFade();
+        Run(0.6f);
         Assert.Equal(5, Engine.scene);
     }
 
@@ -196,6 +213,7 @@ public class JobTests
     public void BadEndPlaysRainAndEndsInTheCredits()
     {
         Load(4);
+        ClickDuringFade();
         Run(3f);
         Assert.False(Shown("panel"));
         Step("click");
@@ -205,7 +223,9 @@ public class JobTests
         Step("click");
         Assert.False(Shown("storyDialogue"));
         Run(2.5f);
-        Step("click");
+        Press(KeyCode.Mouse0);
+        ClickDuringFade();
+        Run(0.6f);
         Assert.Equal(5, Engine.scene);
     }
 

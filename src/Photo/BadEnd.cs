@@ -136,7 +136,7 @@ public class BadEnd : MonoBehaviour
     {
 
         // check for mouse click
-        if (keyboardInputEnable == true && Input.GetKeyDown(KeyCode.Mouse0))
+        if (keyboardInputEnable == true && storyScene != null && Input.GetKeyDown(KeyCode.Mouse0))
         {
 
             fullText = "";
@@ -181,6 +181,7 @@ public class BadEnd : MonoBehaviour
 
     public IEnumerator endCredits()
     {
+        keyboardInputEnable = false;
         anim.SetBool("Fade", true);
 
 

@@ -211,6 +211,7 @@ public class Scene1 : MonoBehaviour
 
     public IEnumerator goodEnd()
     {
+        keyboardInputEnable = false;
 
         anim.SetBool("Fade", true);
 
@@ -221,6 +222,7 @@ public class Scene1 : MonoBehaviour
 
     public IEnumerator badEnd()
     {
+        keyboardInputEnable = false;
         anim.SetBool("Fade", true);
 
         yield return new WaitForSeconds(1f);
@@ -230,6 +232,7 @@ public class Scene1 : MonoBehaviour
 
     IEnumerator changeScene()
     {
+        keyboardInputEnable = false;
 
         anim.SetBool("Fade", true);
 
@@ -243,7 +246,7 @@ public class Scene1 : MonoBehaviour
     {
 
         // check for mouse click
-        if (keyboardInputEnable == true && Input.GetKeyDown(KeyCode.Mouse0))
+        if (keyboardInputEnable == true && storyScene != null && Input.GetKeyDown(KeyCode.Mouse0))
         {
 
             fullText = "";

@@ -154,11 +154,13 @@ public class Scene2 : MonoBehaviour
     #region UtilityMethods
     public IEnumerator closeEyes()
     {
+        keyboardInputEnable = false;
 
         anim.SetBool("Fade", true);
 
         yield return new WaitForSeconds(1f);
         panel.SetActive(false);
+        keyboardInputEnable = true;
 
     }
 
@@ -210,6 +212,7 @@ public class Scene2 : MonoBehaviour
 
     public IEnumerator endCredits()
     {
+        keyboardInputEnable = false;
         anim.SetBool("Fade", true);
 
 
@@ -219,10 +222,12 @@ public class Scene2 : MonoBehaviour
     }
     public IEnumerator closeEyesOnGround()
     {
+        keyboardInputEnable = false;
         anim.SetBool("Fade", true);
 
         yield return new WaitForSeconds(1f);
         panel.SetActive(false);
+        keyboardInputEnable = true;
     }
 
     public IEnumerator openEyes()
@@ -254,7 +259,7 @@ public class Scene2 : MonoBehaviour
     {
 
         // check for mouse click
-        if (keyboardInputEnable == true && Input.GetKeyDown(KeyCode.Mouse0))
+        if (keyboardInputEnable == true && storyScene != null && Input.GetKeyDown(KeyCode.Mouse0))
         {
 
             fullText = "";
