@@ -173,8 +173,7 @@ public class JobTests
         }
         Press(KeyCode.Mouse0);
         ClickDuringFade();
-        Run(0.6f);
-        Assert.Equal(3, Engine.scene);
+        LoadsAfter(0.5f, 3);
     }
 
     [Fact]
@@ -205,8 +204,7 @@ public class JobTests
         Assert.Equal("You are not lost anymore.\n", Text("storyDialogue"));
         Press(KeyCode.Mouse0);
         ClickDuringFade();
-        Run(0.6f);
-        Assert.Equal(5, Engine.scene);
+        LoadsAfter(0.5f, 5);
     }
 
     [Fact]
@@ -225,8 +223,7 @@ public class JobTests
         Run(2.5f);
         Press(KeyCode.Mouse0);
         ClickDuringFade();
-        Run(0.6f);
-        Assert.Equal(5, Engine.scene);
+        LoadsAfter(0.5f, 5);
     }
 
     [Fact]
