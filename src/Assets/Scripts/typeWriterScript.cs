@@ -9,7 +9,7 @@ public class typeWriterScript : MonoBehaviour
     public GameObject playButton;
     public GameObject exitButton;
     int currentlyDisplayingText;
-    string[] goatText = { "lost in myself" };
+    string[] titleLines = { "lost in myself" };
 
 
     // Start is called before the first frame update
@@ -41,9 +41,9 @@ public class typeWriterScript : MonoBehaviour
 
     IEnumerator AnimateText()
     {
-        for (int i = 0; i < goatText[currentlyDisplayingText].Length + 1; i++)
+        for (int i = 0; i < titleLines[currentlyDisplayingText].Length + 1; i++)
         {
-            menuText.GetComponent<Text>().text = goatText[currentlyDisplayingText].Substring(0, i);
+            menuText.GetComponent<Text>().text = titleLines[currentlyDisplayingText].Substring(0, i);
             yield return new WaitForSeconds(0.08f);
         }
 
