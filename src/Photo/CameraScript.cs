@@ -15,10 +15,10 @@ public class CameraScript : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        Vector3 a = Camera.main.ScreenToViewportPoint(Input.mousePosition);
-        a.z = 0;
-        gameObject.transform.position = a;
-        transform.position = new Vector3(StartPos.x + a.x * modifier, StartPos.y + a.y * modifier, 0);
+        Vector3 mouseViewportPoint = Camera.main.ScreenToViewportPoint(Input.mousePosition);
+        mouseViewportPoint.z = 0;
+        gameObject.transform.position = mouseViewportPoint;
+        transform.position = new Vector3(StartPos.x + mouseViewportPoint.x * modifier, StartPos.y + mouseViewportPoint.y * modifier, 0);
     }
 
 }
