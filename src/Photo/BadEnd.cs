@@ -41,9 +41,7 @@ public class BadEnd : MonoBehaviour
 
         StopAllCoroutines();
 
-        string text = loadStoryChunk();
-
-        fullText = text;
+        fullText = loadStoryChunk();
 
         // check to see if there are any tags to read
 

@@ -53,9 +53,7 @@ public class Scene1 : MonoBehaviour
 
         StopAllCoroutines();
 
-        string text = loadStoryChunk();
-
-        fullText = text;
+        fullText = loadStoryChunk();
 
         // check to see if there are any tags to read
 

@@ -48,9 +48,7 @@ public class Scene2 : MonoBehaviour
 
         StopAllCoroutines();
 
-        string text = loadStoryChunk();
-
-        fullText = text;
+        fullText = loadStoryChunk();
 
         // check to see if there are any tags to read
 
