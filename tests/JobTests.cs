@@ -4,7 +4,7 @@ using UnityEngine.UI;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// One test a job of DESIGN.md: each loads its scene from the player's scene table and runs the frames.
+// One test a job: each loads its scene from the player's scene table and runs the frames.
 public class JobTests
 {
     public JobTests()
